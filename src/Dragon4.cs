@@ -114,6 +114,7 @@ public class Dragon4 : MonoBehaviour
                 gameObject.audio.PlayOneShot(attckSound, 0.5f);
             }
             particleFlame.SetActive(true);
+            LevelManager.playerHealth -= 10;
         }
     }
 }

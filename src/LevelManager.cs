@@ -25,19 +25,21 @@ public class LevelManager : MonoBehaviour
     public GUIText timeDisplay;
     
     /// <summary>
-    /// Start resets isGameRunning but not playerHealth or totalDragonsDied, and statics keep their
+    /// Start resets isGameRunning, playerHealth and totalDragonsDied, since statics keep their
     /// values across scene loads.
     /// </summary>
     void Start ()
     {
         isGameRunning = true;
+        playerHealth = 100;
+        totalDragonsDied = 0;
         if (!PlayerPrefs.HasKey("CurrentStage"))
         {
             PlayerPrefs.SetInt("CurrentStage", 1);
         }
-        // This value picks the row below, and 5 gives 12 dragons in 60 s. Stages outside 1 to 20
-        // leave all three settings at 0.
-        currentStage = 5;
+        // The saved progress picks the row below, so a new game plays stage 1. Stages outside 1 to
+        // 20 leave all three settings at 0.
+        currentStage = PlayerPrefs.GetInt("CurrentStage");
         crntstgno.text = ("Stage No: " + currentStage).ToString();
 
         switch (currentStage)
@@ -148,9 +150,9 @@ public class LevelManager : MonoBehaviour
     void StageManager(float timeDelyInGen)
     {
         timeDelyInGen = timeDelayInGeneration;
-        // The first spawn comes after 1 s, then one every 4 s. With 12 dragons the last appears at
-        // 1 + 11 × 4 = 45 s.
-        InvokeRepeating("PositionToGenerateDragon", 1, 4);
+        // The first spawn comes after 1 s, then one every delay. With 12 dragons 4 s apart the last
+        // appears at 1 + 11 × 4 = 45 s.
+        InvokeRepeating("PositionToGenerateDragon", 1, timeDelyInGen);
     }        
     void PositionToGenerateDragon()
     {
@@ -177,6 +179,20 @@ public class LevelManager : MonoBehaviour
         zombiesRemaining.text = (" Dragons Remaining : " + (dragonsToGenerate - counter) + " / " + dragonsToGenerate).ToString();
         
         timer += Time.deltaTime;
+        // The stage ends once: all its dragons killed, or the time or the health gone.
+        if (isGameRunning)
+        {
+            if (totalDragonsDied == dragonsToGenerate)
+            {
+                isGameRunning = false;
+                SendMessage("GameFinishedAndPlayNextStage");
+            }
+            else if (timer >= totalTimeForLevel || playerHealth <= 0)
+            {
+                isGameRunning = false;
+                SendMessage("GameFailed");
+            }
+        }
         // For example, a total of 60 with timer at 15.4 leaves 44.6, shown as "00:44".
         string minutes = Mathf.Floor((totalTimeForLevel-timer) / 60).ToString("00");
         string seconds = Mathf.Floor((totalTimeForLevel - timer) % 60).ToString("00");
