@@ -4,8 +4,8 @@ public class GunHanddle : MonoBehaviour
 {
     public GameObject[] guns;
     public GameObject bullet;
-    public int damage = 50;
-    public float zoomFieldOfView = 20;
+    int damage = 50;
+    float zoomFieldOfView = 20;
     float normalFieldOfView;
     bool isZoomed;
     int currentGun;

@@ -73,5 +73,4 @@ public static class Random
 
     /// <summary>max is excluded.</summary>
     public static int Range(int min, int max) => random.Next(min, max);
-    public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 }
