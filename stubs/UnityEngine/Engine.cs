@@ -125,6 +125,7 @@ public static class Engine
             }
             b.Call("Update");
         }
+        // A small margin, since the frame steps add up in floats.
         foreach (Timer t in timers.Where(t => t.due <= now + 1e-6).OrderBy(t => t.due).ToList())
             if (timers.Remove(t) && (t.owner == null || t.owner.gameObject.inScene))
                 t.action();
