@@ -87,6 +87,7 @@ public class Dragon2 : MonoBehaviour
         if ((st.hp <= 0) && !isdragonDyed)
         {
             isdragonDyed = true;
+            isDragonDyeAnimationPlayed = true;
             DragonDye();
         }
     }
