@@ -70,7 +70,7 @@ public static class Engine
     }
 
     public const float step = 0.02f;
-    public static string prefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "sniper-game", "prefs.txt");
+    public static string prefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "sniper-game", "prefs.txt");
     /// <summary>What a player heard or saw happen: sounds, ads, opened pages, shares, a quit.</summary>
     public static readonly List<string> log = new List<string>();
     public static bool quit;
