@@ -40,7 +40,7 @@ public class LevelManager : MonoBehaviour
         // The saved progress picks the row below, so a new game plays stage 1. Stages outside 1 to
         // 20 leave all three settings at 0.
         currentStage = PlayerPrefs.GetInt("CurrentStage");
-        crntstgno.text = ("Stage No: " + currentStage).ToString();
+        crntstgno.text = "Stage No: " + currentStage;
 
         switch (currentStage)
         {
@@ -149,7 +149,6 @@ public class LevelManager : MonoBehaviour
     }
     void StageManager(float timeDelyInGen)
     {
-        timeDelyInGen = timeDelayInGeneration;
         // The first spawn comes after 1 s, then one every delay. With 12 dragons 4 s apart the last
         // appears at 1 + 11 × 4 = 45 s.
         InvokeRepeating("PositionToGenerateDragon", 1, timeDelyInGen);
@@ -168,15 +167,15 @@ public class LevelManager : MonoBehaviour
         dragonDefaultPos = new Vector3(xAixs, 1500, 3000);
         // This picks 0 to 4, so dragon needs at least five entries.
         int rand=UnityEngine.Random.Range(0,5);
-        GameObject zm = Instantiate(dragon[rand], dragonDefaultPos, transform.rotation) as GameObject;
+        Instantiate(dragon[rand], dragonDefaultPos, transform.rotation);
     }
 	void Update ()
     {
-        gui_playerHealth.text = ("Player Health : " + playerHealth).ToString();
+        gui_playerHealth.text = "Player Health : " + playerHealth;
         dragonsDead.text = "Dragons Killed : " + totalDragonsDied.ToString();
         // dragonsToGenerate - counter counts dragons not yet spawned; for example, 12 - 3 shows "9
         // / 12".
-        zombiesRemaining.text = (" Dragons Remaining : " + (dragonsToGenerate - counter) + " / " + dragonsToGenerate).ToString();
+        zombiesRemaining.text = " Dragons Remaining : " + (dragonsToGenerate - counter) + " / " + dragonsToGenerate;
         
         timer += Time.deltaTime;
         // The stage ends once: all its dragons killed, or the time or the health gone.
@@ -201,8 +200,7 @@ public class LevelManager : MonoBehaviour
         {
             return;
         }
-        string displayString = "Time Remaining : " + string.Format("{0:0}:{1:00}", minutes, seconds);
-        timeDisplay.text = displayString;
+        timeDisplay.text = "Time Remaining : " + string.Format("{0:0}:{1:00}", minutes, seconds);
 
     }
 }
