@@ -5,7 +5,7 @@ public class LoadingScreen : MonoBehaviour
 {
     public UISlider loading;
     public UILabel loadingValue;
-    float temp;
+    float loadedPercent;
     bool ismainmenuLoaded;
 	void Start ()
     {
@@ -14,22 +14,22 @@ public class LoadingScreen : MonoBehaviour
 	
 	void Update ()
     {
-        if (temp>=100 && !ismainmenuLoaded)
+        if (loadedPercent>=100 && !ismainmenuLoaded)
         {
-            temp = 100;
+            loadedPercent = 100;
             CancelInvoke("LoadingValue");
             loadMainMenu();
             // The flag keeps the load to a single call, since Update runs again before the scene
             // changes.
             ismainmenuLoaded = true;
         }
-        loading.sliderValue = temp / 100;
-        loadingValue.text = (temp + " %").ToString();
+        loading.sliderValue = loadedPercent / 100;
+        loadingValue.text = loadedPercent + " %";
     }
     void LoadingValue()
     {
         // Adds 5 to 9 each second from 1 s on, so 100 is reached after 12 to 20 ticks.
-        temp += UnityEngine.Random.Range(5,10);
+        loadedPercent += UnityEngine.Random.Range(5,10);
     }
     void loadMainMenu()
     {
